@@ -1,0 +1,119 @@
+using Microsoft.VisualBasic;
+using Microsoft.VisualBasic.CompilerServices;
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace Uninstall_Vista_Toolkit
+{
+    internal static class Module1
+    {
+        public static string strHomeDrive = string.Empty;
+
+        [STAThread()]
+        public static void Main()
+        {
+            // Drive names end in a backslash, e.g. "C:\", so the relative paths below are appended
+            // without a separator. If no drive matches, HomeDrive returns null and each path
+            // becomes relative to the working directory.
+            string strbuild = HomeDrive();
+
+            try
+            {
+                if (File.Exists(strbuild + "Elitewin\\Elite.exe"))
+                {
+                    // The copy comes first and overwrites any earlier backup. If it throws, the
+                    // delete is skipped and the INI step is skipped with it.
+                    File.Copy(strbuild + "Elitewin\\Elite.exe", strbuild + "Elitewin\\Elite.old", true);
+                    Console.WriteLine("File Elite.exe renamed to Elite.old");
+                    File.Delete(strbuild + @"Elitewin\Elite.exe");
+                    Console.WriteLine("File Elite.exe deleted");
+                }
+                else
+                {
+                    Console.WriteLine("File already removed");
+                }
+
+                if (File.Exists(strbuild + "Elitewin\\Elite.ini"))
+                {
+                    File.Copy(strbuild + "Elitewin\\Elite.ini", strbuild + "Elitewin\\Elite.ino", true);
+                }
+                else
+                {
+                    Console.WriteLine("INI Already removed.");
+                }
+            }
+            catch (Exception e)
+            {
+                // The error is recorded for VB Err and then cleared, so the failure is swallowed
+                // and the run moves on to the registry step.
+                ProjectData.SetProjectError(e);
+                ProjectData.ClearProjectError();
+            }
+
+            try
+            {
+                // All three deletes share one try block. The first key that is missing or denied
+                // skips the ones after it and prints the same message.
+                My.MyProject.Computer.Registry.LocalMachine.DeleteSubKeyTree(@"Software\Microsoft\Windows\CurrentVersion\Uninstall\{EliteVistaToolkit}");
+                Console.WriteLine("Removing Key One (1)");
+                My.MyProject.Computer.Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\{7771D84B-EE86-4E1F-B96E-F64310B86EDF}");
+                Console.WriteLine("Removing Key Two (2)");
+                My.MyProject.Computer.Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Policies\System\EnableLUA");
+                Console.WriteLine("Removing Key 3");
+            }
+            catch (Exception e)
+            {
+                ProjectData.SetProjectError(e);
+                Console.WriteLine("Registry keys already removed.");
+                ProjectData.ClearProjectError();
+            }
+
+            try
+            {
+                if (File.Exists(strbuild + "Elitewin\\uninstall.bat"))
+                {
+                    // Runs the script with a hidden window. Passing true with -1 blocks until the
+                    // script exits, with no timeout.
+                    Interaction.Shell(strbuild + @"Elitewin\uninstall.bat", AppWinStyle.Hide, true, -1);
+                }
+                else
+                {
+                    Console.WriteLine("Un-Installer is partial.");
+                }
+            }
+            catch (Exception e)
+            {
+                ProjectData.SetProjectError(e);
+                ProjectData.ClearProjectError();
+            }
+
+            // Keeps the console window open until a key is pressed.
+            Console.ReadKey();
+        }
+
+        public static string HomeDrive()
+        {
+            var List1 = new List<string>();
+
+            foreach (var Drive in My.MyProject.Computer.FileSystem.Drives)
+            {
+                List1.Add(Drive.Name);
+            }
+
+            string function = null;
+
+            for (int i = 0; i <= List1.Count - 1; i++)
+            {
+                // The | operator always evaluates both Directory.Exists checks. The first drive
+                // that passes in enumeration order wins.
+                if (Directory.Exists(List1[i] + @"\users\public") | Directory.Exists(List1[i] + @"\Windows"))
+                {
+                    return List1[i].ToString();
+                }
+            }
+
+            return function;
+        }
+    }
+}
