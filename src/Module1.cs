@@ -45,27 +45,54 @@ namespace Uninstall_Vista_Toolkit
             }
             catch (Exception e)
             {
-                // The error is recorded for VB Err and then cleared, so the failure is swallowed
-                // and the run moves on to the registry step.
+                // The error is recorded for VB Err, shown, and then cleared, and the run moves on
+                // to the registry step.
                 ProjectData.SetProjectError(e);
+                Console.WriteLine("File Elite.exe not removed: " + e.Message);
+                ProjectData.ClearProjectError();
+            }
+
+            // Each delete has its own try block, so a key that is missing or denied does not stop
+            // the ones after it. A missing key or value throws ArgumentException; any other error
+            // is a failure and is shown as one.
+            try
+            {
+                My.MyProject.Computer.Registry.LocalMachine.DeleteSubKeyTree(@"Software\Microsoft\Windows\CurrentVersion\Uninstall\{EliteVistaToolkit}");
+                Console.WriteLine("Removing Key One (1)");
+            }
+            catch (Exception e)
+            {
+                ProjectData.SetProjectError(e);
+                Console.WriteLine(e is ArgumentException ? "Registry keys already removed." : "Registry keys not removed: " + e.Message);
                 ProjectData.ClearProjectError();
             }
 
             try
             {
-                // All three deletes share one try block. The first key that is missing or denied
-                // skips the ones after it and prints the same message.
-                My.MyProject.Computer.Registry.LocalMachine.DeleteSubKeyTree(@"Software\Microsoft\Windows\CurrentVersion\Uninstall\{EliteVistaToolkit}");
-                Console.WriteLine("Removing Key One (1)");
                 My.MyProject.Computer.Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\{7771D84B-EE86-4E1F-B96E-F64310B86EDF}");
                 Console.WriteLine("Removing Key Two (2)");
-                My.MyProject.Computer.Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Policies\System\EnableLUA");
+            }
+            catch (Exception e)
+            {
+                ProjectData.SetProjectError(e);
+                Console.WriteLine(e is ArgumentException ? "Registry keys already removed." : "Registry keys not removed: " + e.Message);
+                ProjectData.ClearProjectError();
+            }
+
+            try
+            {
+                // EnableLUA is a value of the Policies\System key, not a subkey; CreateSubKey opens
+                // that key for writing.
+                using (var policies = My.MyProject.Computer.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Policies\System"))
+                {
+                    policies.DeleteValue("EnableLUA");
+                }
                 Console.WriteLine("Removing Key 3");
             }
             catch (Exception e)
             {
                 ProjectData.SetProjectError(e);
-                Console.WriteLine("Registry keys already removed.");
+                Console.WriteLine(e is ArgumentException ? "Registry keys already removed." : "Registry keys not removed: " + e.Message);
                 ProjectData.ClearProjectError();
             }
 

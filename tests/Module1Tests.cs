@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Microsoft.Win32;
 using Xunit;
 
@@ -14,7 +15,6 @@ namespace Uninstall_Vista_Toolkit.Tests
         {
             @"Software\Microsoft\Windows\CurrentVersion\Uninstall\{EliteVistaToolkit}",
             @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\{7771D84B-EE86-4E1F-B96E-F64310B86EDF}",
-            @"SOFTWARE\Microsoft\Windows\CurrentVersion\Policies\System\EnableLUA",
         };
 
         private readonly string drive = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -75,6 +75,14 @@ namespace Uninstall_Vista_Toolkit.Tests
             }
         }
 
+        private static bool EnableLuaExists()
+        {
+            using (var policies = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Policies\System"))
+            {
+                return policies.GetValue("EnableLUA") != null;
+            }
+        }
+
         [Fact]
         public void InstalledCopyIsRemoved()
         {
@@ -94,6 +102,7 @@ namespace Uninstall_Vista_Toolkit.Tests
             Assert.Equal(ini, File.ReadAllBytes(@"Elitewin\Elite.ino"));
             Assert.False(File.Exists(@"Elitewin\Elite.exe"));
             Assert.All(Keys, key => Assert.False(KeyExists(key)));
+            Assert.False(EnableLuaExists());
             Assert.True(File.Exists("uninstalled"));
         }
 
@@ -104,6 +113,8 @@ namespace Uninstall_Vista_Toolkit.Tests
             {
                 "File already removed",
                 "INI Already removed.",
+                "Registry keys already removed.",
+                "Registry keys already removed.",
                 "Registry keys already removed.",
                 "Un-Installer is partial.",
             }, RunMain());
@@ -116,20 +127,25 @@ namespace Uninstall_Vista_Toolkit.Tests
             // Mono copies into a folder of that name without throwing; a link into a missing folder throws.
             Run("ln", @"-s missing/Elite.old 'Elitewin\Elite.old'");
 
-            Assert.Equal("Removing Key One (1)", RunMain()[0]);
+            Assert.Equal("Removing Key One (1)", RunMain()[1]);
             Assert.True(File.Exists(@"Elitewin\Elite.exe"));
             Assert.False(File.Exists(@"Elitewin\Elite.ino"));
         }
 
         [Fact]
-        public void FirstMissingKeyStopsTheOthers()
+        public void FirstMissingKeyDoesNotStopTheOthers()
         {
             Install();
             Registry.LocalMachine.DeleteSubKeyTree(Keys[0]);
 
-            Assert.Contains("Registry keys already removed.", RunMain());
-            Assert.True(KeyExists(Keys[1]));
-            Assert.True(KeyExists(Keys[2]));
+            Assert.Equal(new[]
+            {
+                "Registry keys already removed.",
+                "Removing Key Two (2)",
+                "Removing Key 3",
+            }, RunMain().Skip(2));
+            Assert.False(KeyExists(Keys[1]));
+            Assert.False(EnableLuaExists());
         }
 
         [Fact]
