@@ -16,17 +16,17 @@ namespace Uninstall_Vista_Toolkit
             // Drive names end in a backslash, e.g. "C:\", so the relative paths below are appended
             // without a separator. If no drive matches, HomeDrive returns null and each path
             // becomes relative to the working directory.
-            string strbuild = HomeDrive();
+            string homeDrive = HomeDrive();
 
             try
             {
-                if (File.Exists(strbuild + "Elitewin\\Elite.exe"))
+                if (File.Exists(homeDrive + "Elitewin\\Elite.exe"))
                 {
                     // The copy comes first and overwrites any earlier backup. If it throws, the
                     // delete is skipped and the INI step is skipped with it.
-                    File.Copy(strbuild + "Elitewin\\Elite.exe", strbuild + "Elitewin\\Elite.old", true);
+                    File.Copy(homeDrive + "Elitewin\\Elite.exe", homeDrive + "Elitewin\\Elite.old", true);
                     Console.WriteLine("File Elite.exe renamed to Elite.old");
-                    File.Delete(strbuild + @"Elitewin\Elite.exe");
+                    File.Delete(homeDrive + @"Elitewin\Elite.exe");
                     Console.WriteLine("File Elite.exe deleted");
                 }
                 else
@@ -34,9 +34,9 @@ namespace Uninstall_Vista_Toolkit
                     Console.WriteLine("File already removed");
                 }
 
-                if (File.Exists(strbuild + "Elitewin\\Elite.ini"))
+                if (File.Exists(homeDrive + "Elitewin\\Elite.ini"))
                 {
-                    File.Copy(strbuild + "Elitewin\\Elite.ini", strbuild + "Elitewin\\Elite.ino", true);
+                    File.Copy(homeDrive + "Elitewin\\Elite.ini", homeDrive + "Elitewin\\Elite.ino", true);
                 }
                 else
                 {
@@ -98,11 +98,11 @@ namespace Uninstall_Vista_Toolkit
 
             try
             {
-                if (File.Exists(strbuild + "Elitewin\\uninstall.bat"))
+                if (File.Exists(homeDrive + "Elitewin\\uninstall.bat"))
                 {
                     // Runs the script with a hidden window. Passing true with -1 blocks until the
                     // script exits, with no timeout.
-                    Interaction.Shell(strbuild + @"Elitewin\uninstall.bat", AppWinStyle.Hide, true, -1);
+                    Interaction.Shell(homeDrive + @"Elitewin\uninstall.bat", AppWinStyle.Hide, true, -1);
                 }
                 else
                 {
@@ -121,22 +121,22 @@ namespace Uninstall_Vista_Toolkit
 
         public static string HomeDrive()
         {
-            var List1 = new List<string>();
+            var driveNames = new List<string>();
 
-            foreach (var Drive in My.MyProject.Computer.FileSystem.Drives)
+            foreach (var drive in My.MyProject.Computer.FileSystem.Drives)
             {
-                List1.Add(Drive.Name);
+                driveNames.Add(drive.Name);
             }
 
             string function = null;
 
-            for (int i = 0; i <= List1.Count - 1; i++)
+            for (int i = 0; i <= driveNames.Count - 1; i++)
             {
                 // The | operator always evaluates both Directory.Exists checks. The first drive
                 // that passes in enumeration order wins.
-                if (Directory.Exists(List1[i] + @"\users\public") | Directory.Exists(List1[i] + @"\Windows"))
+                if (Directory.Exists(driveNames[i] + @"\users\public") | Directory.Exists(driveNames[i] + @"\Windows"))
                 {
-                    return List1[i].ToString();
+                    return driveNames[i].ToString();
                 }
             }
 
