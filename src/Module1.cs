@@ -128,19 +128,17 @@ namespace Uninstall_Vista_Toolkit
                 driveNames.Add(drive.Name);
             }
 
-            string function = null;
-
             for (int i = 0; i <= driveNames.Count - 1; i++)
             {
                 // The | operator always evaluates both Directory.Exists checks. The first drive
                 // that passes in enumeration order wins.
                 if (Directory.Exists(driveNames[i] + @"\users\public") | Directory.Exists(driveNames[i] + @"\Windows"))
                 {
-                    return driveNames[i].ToString();
+                    return driveNames[i];
                 }
             }
 
-            return function;
+            return null;
         }
     }
 }
