@@ -3,6 +3,7 @@ using Microsoft.VisualBasic.CompilerServices;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 
 namespace Uninstall_Vista_Toolkit
 {
@@ -100,9 +101,9 @@ namespace Uninstall_Vista_Toolkit
             {
                 if (File.Exists(homeDrive + "Elitewin\\uninstall.bat"))
                 {
-                    // Runs the script with a hidden window. Passing true with -1 blocks until the
-                    // script exits, with no timeout.
-                    Interaction.Shell(homeDrive + @"Elitewin\uninstall.bat", AppWinStyle.Hide, true, -1);
+                    // Runs the script with a hidden window. Passing true with Timeout.Infinite blocks
+                    // until the script exits.
+                    Interaction.Shell(homeDrive + @"Elitewin\uninstall.bat", AppWinStyle.Hide, true, Timeout.Infinite);
                 }
                 else
                 {
